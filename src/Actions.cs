@@ -90,45 +90,6 @@ public class Actions : MonoBehaviour
             seedmenu.SetActive(true);
 
             Time.timeScale = 0;
-
-            // Reads the selection as it stands now, before the seed menu just opened has been
-            // answered, so it holds the previous choice.
-            curr = selection.cur_sel;
-
-            if (curr == 0)
-            {
-                start_elapse = true;
-                // Every branch does the same work. Only the index into GrowingElapseTime differs.
-                this.growTime = GrowingElapseTime[curr];
-                // The full duration is kept so the stage thresholds scale with it. For 60 s, the
-                // first stage appears below 30, the second at 15, the last at 7.5.
-                timeTaken = growTime;
-                this.Is_sow = true;
-            }
-
-            if (curr == 1)
-            {
-                start_elapse = true;
-                this.growTime = GrowingElapseTime[curr];
-                timeTaken = growTime;
-                this.Is_sow = true;
-            }
-
-            if (curr == 2)
-            {
-                start_elapse = true;
-                this.growTime = GrowingElapseTime[curr];
-                timeTaken = growTime;
-                this.Is_sow = true;
-            }
-
-            if (curr == 3)
-            {
-                start_elapse = true;
-                this.growTime = GrowingElapseTime[curr];
-                timeTaken = growTime;
-                this.Is_sow = true;
-            }
             
         }
     }
@@ -146,9 +107,47 @@ public class Actions : MonoBehaviour
     {
     }
 
+    /// <summary>
+    /// Called by the seed menu once a seed is spent, so it reads the crop just chosen.
+    /// </summary>
     public void Sowing()
     {
-        
+        curr = selection.cur_sel;
+
+        if (curr == 0)
+        {
+            start_elapse = true;
+            // Every branch does the same work. Only the index into GrowingElapseTime differs.
+            this.growTime = GrowingElapseTime[curr];
+            // The full duration is kept so the stage thresholds scale with it. For 60 s, the
+            // first stage appears below 30, the second at 15, the last at 7.5.
+            timeTaken = growTime;
+            this.Is_sow = true;
+        }
+
+        if (curr == 1)
+        {
+            start_elapse = true;
+            this.growTime = GrowingElapseTime[curr];
+            timeTaken = growTime;
+            this.Is_sow = true;
+        }
+
+        if (curr == 2)
+        {
+            start_elapse = true;
+            this.growTime = GrowingElapseTime[curr];
+            timeTaken = growTime;
+            this.Is_sow = true;
+        }
+
+        if (curr == 3)
+        {
+            start_elapse = true;
+            this.growTime = GrowingElapseTime[curr];
+            timeTaken = growTime;
+            this.Is_sow = true;
+        }
     }
 
     public void Reaping()

@@ -12,7 +12,7 @@ public class GameUI : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Escape freezes gameplay by setting timeScale to 0. Resume below is what restores it.
+        // Escape freezes gameplay by setting timeScale to 0. Resume and Menu below restore it.
         if (Input.GetKeyDown("escape"))
         {
             Time.timeScale = 0;
@@ -30,6 +30,7 @@ public class GameUI : MonoBehaviour
     public void Menu()
     {
         click.Play();
+        Time.timeScale = 1;
         // The scene name must match a scene in the build settings.
         SceneManager.LoadScene("Main Menu");
     }

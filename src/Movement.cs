@@ -51,7 +51,8 @@ public class Movement : MonoBehaviour
             moveDir.z += -1;
             walk.Play();
 
-        }else{
+        }
+        if (moveDir == new Vector3(0, 0, 0)){
             walk.Stop();
         }
 

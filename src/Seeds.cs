@@ -32,6 +32,7 @@ public class Seeds : MonoBehaviour
             this.shop.car_count--;
             this.car_txt.text = shop.car_count.ToString();
             cur_sel = 0;
+            this.shop.ac.Sowing();
             this.seedmenu.SetActive(false);
             Time.timeScale = 1;
             return;
@@ -46,6 +47,7 @@ public class Seeds : MonoBehaviour
             this.shop.beet_count--;
             this.beet_txt.text = shop.beet_count.ToString();
             cur_sel = 1;
+            this.shop.ac.Sowing();
             this.seedmenu.SetActive(false);
             Time.timeScale = 1;
             return;
@@ -59,6 +61,7 @@ public class Seeds : MonoBehaviour
             this.shop.ging_count--;
             this.ging_txt.text = shop.ging_count.ToString();
             cur_sel = 2;
+            this.shop.ac.Sowing();
             this.seedmenu.SetActive(false);
             Time.timeScale = 1;
             return;
@@ -72,6 +75,7 @@ public class Seeds : MonoBehaviour
             this.shop.rad_count--;
             this.rad_txt.text = shop.rad_count.ToString();
             cur_sel = 3;
+            this.shop.ac.Sowing();
             this.seedmenu.SetActive(false);
             Time.timeScale = 1;
             return;
@@ -87,6 +91,7 @@ public class Seeds : MonoBehaviour
             // The int overload excludes the upper bound, so this picks 0 to 3, covering all four
             // crops.
             cur_sel = Random.Range(0, 4);
+            this.shop.ac.Sowing();
             this.seedmenu.SetActive(false);
             Time.timeScale = 1;
             return;

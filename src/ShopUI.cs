@@ -33,10 +33,9 @@ public class ShopUI : MonoBehaviour
     public AudioSource cash;
 
     /// <summary>
-    /// Lowercase, so Unity never calls this as the Awake message. ac and the count texts keep their
-    /// Inspector values.
+    /// Finds the player's Actions and shows the starting seed counts.
     /// </summary>
-    void awake()
+    void Awake()
     {
         ac = playerr.GetComponent<Actions>();
 
