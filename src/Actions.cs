@@ -113,6 +113,8 @@ public class Actions : MonoBehaviour
     public void Sowing()
     {
         curr = selection.cur_sel;
+        // Each sowing grows its own three stages.
+        start_b = start_p = start_o = true;
 
         if (curr == 0)
         {
@@ -175,8 +177,7 @@ public class Actions : MonoBehaviour
 
 
 
-        // Stage flags start true and are never reset here, so each stage spawns once per
-        // component.
+        // Stage flags are set by Sowing and cleared here, so each stage spawns once per sowing.
         if (start_elapse){
             this.growTime -= Time.deltaTime;
 
@@ -228,6 +229,11 @@ public class Actions : MonoBehaviour
         if (Input.GetKey(KeyCode.C))
         {
             Is_cut = true;
+            animations.SetBool("IsCutting", Is_cut);
+        }
+        else
+        {
+            Is_cut = false;
             animations.SetBool("IsCutting", Is_cut);
         }
         

@@ -32,24 +32,24 @@ public class Movement : MonoBehaviour
         if (Input.GetKey(KeyCode.W)){
 
             moveDir.x++;
-            walk.Play();
+            if (!walk.isPlaying) walk.Play();
         }
         if (Input.GetKey(KeyCode.S)){
 
             moveDir.x += -1;
-            walk.Play();
+            if (!walk.isPlaying) walk.Play();
 
         }
         if (Input.GetKey(KeyCode.A)){
 
             moveDir.z++;
-            walk.Play();
+            if (!walk.isPlaying) walk.Play();
 
         }
         if (Input.GetKey(KeyCode.D)){
 
             moveDir.z += -1;
-            walk.Play();
+            if (!walk.isPlaying) walk.Play();
 
         }
         if (moveDir == new Vector3(0, 0, 0)){

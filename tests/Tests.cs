@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using TMPro;
 using UnityEngine;
 using Xunit;
@@ -52,19 +53,23 @@ public class JobTests
     [Fact]
     public void WalkMovesAndTurnsTheFarmerWithItsFootstepsWhileAKeyIsHeld()
     {
-        Do("click MainMenu.LoadGame", "hold W 1");
+        // The footsteps play on while the key is held rather than restarting each frame.
+        Do("click MainMenu.LoadGame", "hold W 0.2");
+        AudioSource footsteps = Find("Player").GetComponent<AudioSource>();
+        Assert.True(footsteps.isPlaying);
+        Assert.Equal(0.3f, (float)typeof(AudioSource).GetField("left", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(footsteps), 0.01f);
+        Do("hold W 0.8");
         Transform farmer = Find("Player").transform;
         Assert.Equal(5f, farmer.position.x, 0.01f);
         Assert.True(farmer.forward.x > 0.99f);
         Assert.True(Flags()["IsWalking"]);
-        Assert.True(Find("Player").GetComponent<AudioSource>().isPlaying);
 
         Do("hold A 1");
         Assert.Equal(5f, farmer.position.z, 0.01f);
         Assert.True(farmer.forward.z > 0.99f);
         Do("wait 0.1");
         Assert.False(Flags()["IsWalking"]);
-        Assert.False(Find("Player").GetComponent<AudioSource>().isPlaying);
+        Assert.False(footsteps.isPlaying);
     }
 
     [Fact]
@@ -106,6 +111,11 @@ public class JobTests
         Assert.Equal(new[] { "beet p(Clone)" }, Plants());
         Do("wait 15");
         Assert.Equal(new[] { "beet o(Clone)" }, Plants());
+
+        // A later sowing grows its own stages.
+        Find("Canvas").GetComponent<ShopUI>().ging_count = 1;
+        Do("hold E 0.1", "click Seeds.Sow_ging", "wait 11");
+        Assert.Contains("ginger b(Clone)", Plants());
     }
 
     [Fact]
@@ -145,6 +155,8 @@ public class JobTests
     {
         Do("click MainMenu.LoadGame", "hold C 0.1");
         Assert.True(Flags()["IsCutting"]);
+        Do("wait 0.02");
+        Assert.False(Flags()["IsCutting"]);
     }
 
     [Fact]
