@@ -85,7 +85,7 @@ public static class Host
             if (o.GetComponent<TMP_Text>()?.text is string text)
                 shown.Add(text);
             Transform t = o.transform;
-            if (o.GetComponent<Rigidbody>() != null && (t.position != new Vector3(0, 0, 0) || t.forward != new Vector3(0, 0, 1)))
+            if (o.GetComponent<Rigidbody>() != null && (t.position != Vector3.zero || t.forward != new Vector3(0, 0, 1)))
                 shown.Add($"at {Show(t.position)} facing {Show(t.forward)}");
             if (o.GetComponent<Animator>() is Animator animator)
                 shown.AddRange(animator.bools.Where(b => b.Value).Select(b => b.Key));

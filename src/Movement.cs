@@ -18,8 +18,6 @@ public class Movement : MonoBehaviour
     {
         animator = GetComponent<Animator>();
         
-        var rb = GetComponent<Rigidbody>();
-        
     }
 
     // Update is called once per frame
@@ -27,7 +25,7 @@ public class Movement : MonoBehaviour
     {
         // W and S move along x, A and D along z, so the controls are tied to world axes, not to
         // the camera.
-        Vector3 moveDir = new Vector3 (0, 0, 0);
+        Vector3 moveDir = Vector3.zero;
 
         if (Input.GetKey(KeyCode.W)){
 
@@ -52,7 +50,7 @@ public class Movement : MonoBehaviour
             if (!walk.isPlaying) walk.Play();
 
         }
-        if (moveDir == new Vector3(0, 0, 0)){
+        if (moveDir == Vector3.zero){
             walk.Stop();
         }
 
@@ -63,7 +61,7 @@ public class Movement : MonoBehaviour
 		
         // The exact zero comparison is valid because moveDir is either normalized or built from
         // whole-number steps.
-        this.iswalking = (moveDir != new Vector3(0,0,0));
+        this.iswalking = (moveDir != Vector3.zero);
         animator.SetBool("IsWalking", this.iswalking);
 
     }

@@ -185,7 +185,7 @@ namespace UnityEngine
         public Vector3 forward
         {
             get => rotation.facing;
-            set { if (value != new Vector3(0, 0, 0)) rotation.facing = value.normalized; }
+            set { if (value != Vector3.zero) rotation.facing = value.normalized; }
         }
     }
 
@@ -207,6 +207,8 @@ namespace UnityEngine
             this.y = y;
             this.z = z;
         }
+
+        public static Vector3 zero => new Vector3(0, 0, 0);
 
         public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
 
