@@ -50,7 +50,7 @@ public class Actions : MonoBehaviour
 
     private bool start_elapse;
 
-    private float timeTaken;
+    private float growDuration;
 
     private int curr;
 
@@ -123,7 +123,7 @@ public class Actions : MonoBehaviour
             this.growTime = GrowingElapseTime[curr];
             // The full duration is kept so the stage thresholds scale with it. For 60 s, the
             // first stage appears below 30, the second at 15, the last at 7.5.
-            timeTaken = growTime;
+            growDuration = growTime;
             this.Is_sow = true;
         }
 
@@ -131,7 +131,7 @@ public class Actions : MonoBehaviour
         {
             start_elapse = true;
             this.growTime = GrowingElapseTime[curr];
-            timeTaken = growTime;
+            growDuration = growTime;
             this.Is_sow = true;
         }
 
@@ -139,7 +139,7 @@ public class Actions : MonoBehaviour
         {
             start_elapse = true;
             this.growTime = GrowingElapseTime[curr];
-            timeTaken = growTime;
+            growDuration = growTime;
             this.Is_sow = true;
         }
 
@@ -147,7 +147,7 @@ public class Actions : MonoBehaviour
         {
             start_elapse = true;
             this.growTime = GrowingElapseTime[curr];
-            timeTaken = growTime;
+            growDuration = growTime;
             this.Is_sow = true;
         }
     }
@@ -182,13 +182,13 @@ public class Actions : MonoBehaviour
             this.growTime -= Time.deltaTime;
 
             // The upper bound of a quarter skips this stage if a long frame jumps past it.
-            if(growTime < timeTaken / 2 && growTime > timeTaken/4 && start_b)
+            if(growTime < growDuration / 2 && growTime > growDuration/4 && start_b)
             {
                 plant = Instantiate(vegetablesb[curr], gameObject.transform.position, transform.rotation);
                 start_b = false;
             }
 
-            if (growTime <= timeTaken / 4 && growTime > timeTaken/8 && start_p)
+            if (growTime <= growDuration / 4 && growTime > growDuration/8 && start_p)
             {
 
                 // Each stage replaces the previous model rather than stacking on it.
@@ -199,7 +199,7 @@ public class Actions : MonoBehaviour
 
             // Growth stops at one eighth of the time left. The remaining time is never counted
             // down.
-            if (growTime <= timeTaken / 8)
+            if (growTime <= growDuration / 8)
             {
                 if (start_o)
                 {
